@@ -1,0 +1,49 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+
+namespace Norremex.Cydatra {
+	class DIFxPrecursor {
+		public static int Main(string[] args) {
+			Process compiler = null;
+			// Stays 1 whenever an exception is caught.
+			int ret_code = 1;
+			try {
+				compiler = new Process();
+				string processor = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine).ToLower();
+				// The architecture is lowercased, so "AMD64" selects dpinst_amd64.exe in this
+				// program's directory.
+				string filename = AppDomain.CurrentDomain.BaseDirectory + "dpinst_" + processor + ".exe";
+				string commandLine = "";
+				foreach (string param in args) {
+					// Arguments are joined unquoted, each followed by one space.
+					commandLine = commandLine + "" + param + " ";
+				}
+				ProcessStartInfo startInfo = new ProcessStartInfo(filename, commandLine);
+				startInfo.CreateNoWindow = true;
+				startInfo.UseShellExecute = false;
+				startInfo.RedirectStandardOutput = true;
+				startInfo.RedirectStandardInput = true;
+				startInfo.RedirectStandardError = true;
+
+				compiler.StartInfo = startInfo;
+				compiler.Start();
+				compiler.WaitForExit();
+
+				// Success only when the high 16 bits of the exit code are clear, so 0x00000101
+				// returns 0 and 0x80010000 returns 1.
+				ret_code = ((compiler.ExitCode & 0xFFFF0000) == 0) ? (0) : (1);
+			} catch (Win32Exception e) {
+				System.Console.WriteLine("Win32 Exception：{0}", e.ToString());
+			} catch (Exception e) {
+				System.Console.WriteLine("Exception：{0}", e.ToString());
+			} finally {
+				compiler.Close();
+				compiler.Dispose();
+				compiler = null;
+			}
+
+			return ret_code;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Voltage
+{
+    /// <summary>
+    /// Has no members; all behaviour comes from the base Application class.
+    /// </summary>
+    public class App : Application
+    {
+    }
+}
