@@ -5,7 +5,7 @@ namespace Voltage
     /// <summary>
     /// Has no members; all behaviour comes from the base Application class.
     /// </summary>
-    public class App : Application
+    public partial class App : Application
     {
     }
 }

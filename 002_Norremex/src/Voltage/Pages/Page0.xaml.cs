@@ -6,7 +6,6 @@ using System.Windows.Data;
 using System.Windows.Media.Animation;
 using Norremex.Converters;
 using Norremex.Voltage.Struct;
-using Norremex.IO;
 
 namespace Norremex.Voltage.Pages
 {
