@@ -8,7 +8,7 @@ namespace Norremex.Voltage.Struct
         /// <summary>
         /// HardwareID
         /// </summary>
-        private string hardwareID = "USB\\\\VID_2A74&PID_4D3D";
+        private string hardwareID = "USB\\VID_2A74&PID_4D3D";
 
         /// <summary>
         /// 軟體版本
