@@ -23,5 +23,17 @@ namespace Norremex.Tests
             Assert.Equal(0, info.StatePercent);
             Assert.Equal(new[] { "UpdateState", "StateText", "StatePercent" }, changed);
         }
+
+        [Fact]
+        public void NewFirmwareVersionRefreshesTheBoundFwVersion()
+        {
+            Informations info = new Informations();
+            List<string> changed = new List<string>();
+            info.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            info.FwVersion = new[] { 1, 3, 1 };
+
+            Assert.Equal(new[] { "FwVersion" }, changed);
+        }
     }
 }

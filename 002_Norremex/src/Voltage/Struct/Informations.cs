@@ -246,10 +246,8 @@ namespace Norremex.Voltage.Struct
             set
             {
                 fwVersion = value;
-                // The event raised is named "FWVersion" while the property is FwVersion. A binding
-                // must use that exact spelling to be refreshed.
                 if (PropertyChanged != null)
-                    PropertyChanged(this, new PropertyChangedEventArgs("FWVersion"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("FwVersion"));
             }
         }
 
