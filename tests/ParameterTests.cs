@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography;
+using Norremex.Communication;
 using Norremex.Voltage;
 using Norremex.Voltage.Struct;
 using Xunit;
@@ -97,6 +101,21 @@ namespace Norremex.Tests
             System.Array.Copy(bytes, ragged, 10);
             Assert.Equal(new[] { 1.5f, -2.25f }, Converter.ByteArrayToFloatArray(ragged));
             Assert.Equal(new[] { 1.5f, -2.25f }, Parser.parseByteArrayToFloatArray(ragged));
+        }
+
+        [Fact]
+        public void RecoveryChecksTheBackupHashOverItsData()
+        {
+            // A backup is the data's length, the data, then SHA-1 over the data and 0x46.
+            byte[] data = Converter.FloatArrayToByteArray(new float[] { 3f, 1f, 2f, 60f, 70f, 80f });
+            byte[] backup = BitConverter.GetBytes(data.Length).Concat(data)
+                .Concat(SHA1.Create().ComputeHash(data.Concat(new byte[] { 0x46 }).ToArray())).ToArray();
+            CommunicationProcess process = new CommunicationProcess(null);
+
+            // There is no port here: a backup that passes the check goes on to the missing Communicator.
+            Assert.Throws<NullReferenceException>(() => process.RecoverParameters(backup));
+            backup[4] ^= 1;
+            Assert.False(process.RecoverParameters(backup));
         }
     }
 }

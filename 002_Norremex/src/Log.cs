@@ -34,7 +34,7 @@ namespace Norremex
                     Console.Write("\r\n" + msg);
                 else
                     Console.Write(msg);
-                Console.ForegroundColor = System.ConsoleColor.Black;
+                Console.ResetColor();
             }
         }
 

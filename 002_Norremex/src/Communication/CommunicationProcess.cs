@@ -160,6 +160,7 @@ namespace Norremex.Communication
 		{
 			byte[] Length = BitConverter.GetBytes(SourceDate.Length);
 			byte[] SignalCode = new byte[SourceDate.Length + 1];
+			Array.Copy(SourceDate, SignalCode, SourceDate.Length);
 			SignalCode [SignalCode.Length - 1] = 0x46;
 			SHA1 sha1 = new SHA1CryptoServiceProvider();
 			byte[] SHA1HashCode = sha1.ComputeHash(SignalCode);
@@ -172,12 +173,16 @@ namespace Norremex.Communication
 
 		private byte[] Decode(byte[] EncryptedData)
 		{
-			int length = BitConverter.ToInt32(EncryptedData, 0);
+			int length = EncryptedData.Length < 4 ? -1 : BitConverter.ToInt32(EncryptedData, 0);
+			if (length < 0 || length > EncryptedData.Length - 4) {
+				return null;
+			}
 			byte[] byteArray = new byte[length];
 			Array.Copy(EncryptedData, 4, byteArray, 0, length);
 			byte[] byteHash = new byte[EncryptedData.Length - length - 4];
 			Array.Copy(EncryptedData, byteArray.Length + 4, byteHash, 0, byteHash.Length);
 			byte[] SignalCode = new byte[byteArray.Length + 1];
+			Array.Copy(byteArray, SignalCode, byteArray.Length);
 			SignalCode [SignalCode.Length - 1] = 0x46;
 			SHA1 sha1 = new SHA1CryptoServiceProvider();
 			byte[] SHA1HashCode = sha1.ComputeHash(SignalCode);
@@ -314,7 +319,7 @@ namespace Norremex.Communication
 				return false;
 			}
 			byte[] returnByte = comm.CMD(Command.UpdateParameters, SourceDataArray);
-			if (returnByte == null || returnByte.Length > 0) {
+			if (returnByte == null || returnByte.Length != 1 || returnByte [0] != 1) {
 				return false;
 			}
 			return AskParameters();

@@ -106,7 +106,9 @@ namespace Norremex.Communication
 
 		public void setSerialPort (string PortName)
 		{
-			this.Comport = new SerialPort (PortName);
+			Close ();
+			this.Comport.PortName = PortName;
+			removal.Query = new WqlEventQuery ("__InstanceDeletionEvent", new TimeSpan (0, 0, 2), "TargetInstance ISA 'Win32_PnPEntity' AND TargetInstance.Name LIKE '%(" + EscapeWql (PortName) + ")'");
 		}
 
 		/// <summary>

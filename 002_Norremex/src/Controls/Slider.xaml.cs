@@ -27,10 +27,9 @@ namespace Norremex.Controls
         public static readonly RoutedEvent RT_UserValueChangedEvent = EventManager.RegisterRoutedEvent("RT_UserValueChanged", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(Slider));
 
         /// <summary>
-        /// This registers its own IsEnabled property on this class, separate from the one inherited
-        /// from UIElement.
+        /// The IsEnabled property inherited from UIElement, so setting it disables the slider itself.
         /// </summary>
-        public static readonly DependencyProperty IsEnabledProperty = DependencyProperty.Register("IsEnabled", typeof(bool), typeof(Slider), new PropertyMetadata(true));
+        public static readonly DependencyProperty IsEnabledProperty = UIElement.IsEnabledProperty;
 
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register("Title", typeof(string), typeof(Slider), new PropertyMetadata(""));
         public static readonly DependencyProperty ShowTitleProperty = DependencyProperty.Register("ShowTitle", typeof(string), typeof(Slider), new PropertyMetadata("Top"));

@@ -60,7 +60,7 @@ namespace Norremex.Converters
 				Number = (float)value;
 			else {
 				Log.ToConsole (LogMsgType.Error, "Norremex.Converters.ComparedConverter: Error values type");
-				return !isTrue;
+				return FalseFor;
 			}
 			if (Number >= minValue && Number <= maxValue) {
 				return TrueFor;

@@ -41,7 +41,7 @@ namespace Norremex.Converters
             else if (value is bool)
                 return (bool)value == VisibleboolValue ? TrueFor : FalseFor;
             else
-                return value.Equals(VisibleobjectValue) ? TrueFor : FalseFor;
+                return Equals(value, VisibleobjectValue) ? TrueFor : FalseFor;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

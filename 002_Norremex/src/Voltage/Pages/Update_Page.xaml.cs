@@ -207,13 +207,21 @@ namespace Norremex.Voltage.Pages
 
 
 
-            // Polls every 250 ms until comPortExist finds the device and reopens the port.
+            // Polls every 250 ms until comPortExist finds the device and reopens the port, and
+            // fails after 240 polls (a minute or more) without it.
+            int polls = 0;
             do
             {
                 UpdateInfo.StateText += ".";
                 Thread.Sleep(250);
                 UpdateInfo.StatePercent = 10;
-            } while (!comPortExist());
+            } while (!comPortExist() && ++polls < 240);
+            if (polls == 240)
+            {
+                UpdateInfo.UpdateState = UpdateState.Failed;
+                UpdateInfo.StateText = "Initial Device Failed";
+                return;
+            }
 
             UpdateInfo.StatePercent = 11;
             UpdateInfo.StateText = "Updating...";
@@ -287,11 +295,19 @@ namespace Norremex.Voltage.Pages
 
 
             //-------------------------搜尋COM Port---------------------------------
+            // As after the reset to bootloader: 300 polls of 200 ms, then Failed.
+            polls = 0;
             do
             {
                 UpdateInfo.StateText += ".";
                 Thread.Sleep(200);
-            } while (!comPortExist());
+            } while (!comPortExist() && ++polls < 300);
+            if (polls == 300)
+            {
+                UpdateInfo.UpdateState = UpdateState.Failed;
+                UpdateInfo.StateText = "Failed";
+                return;
+            }
             UpdateInfo.StatePercent = 98;
             
            
