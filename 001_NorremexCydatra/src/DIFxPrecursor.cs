@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Text.RegularExpressions;
 
 namespace Norremex.Cydatra {
 	class DIFxPrecursor {
@@ -16,8 +17,11 @@ namespace Norremex.Cydatra {
 				string filename = AppDomain.CurrentDomain.BaseDirectory + "dpinst_" + processor + ".exe";
 				string commandLine = "";
 				foreach (string param in args) {
-					// Arguments are joined unquoted, each followed by one space.
-					commandLine = commandLine + "" + param + " ";
+					// Arguments are joined, each followed by one space. One that is empty or holds a
+					// space, tab or quote is quoted, with its quotes and the backslashes before them
+					// (or before the closing quote) escaped, so the installer reads it back whole.
+					commandLine = commandLine + (param.Length > 0 && param.IndexOfAny(new[] { ' ', '\t', '"' }) < 0 ? param
+						: "\"" + Regex.Replace(Regex.Replace(param, @"(\\*)""", @"$1$1\"""), @"(\\+)$", @"$1$1") + "\"") + " ";
 				}
 				ProcessStartInfo startInfo = new ProcessStartInfo(filename, commandLine);
 				startInfo.CreateNoWindow = true;
@@ -28,6 +32,9 @@ namespace Norremex.Cydatra {
 
 				compiler.StartInfo = startInfo;
 				compiler.Start();
+				// Both outputs are read (and dropped), so a full pipe never blocks the installer.
+				compiler.BeginOutputReadLine();
+				compiler.BeginErrorReadLine();
 				compiler.WaitForExit();
 
 				// Success only when the high 16 bits of the exit code are clear, so 0x00000101
