@@ -6,11 +6,11 @@ using System.Text.RegularExpressions;
 namespace Norremex.Cydatra {
 	class DIFxPrecursor {
 		public static int Main(string[] args) {
-			Process compiler = null;
+			Process installer = null;
 			// Stays 1 whenever an exception is caught.
 			int ret_code = 1;
 			try {
-				compiler = new Process();
+				installer = new Process();
 				string processor = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine).ToLower();
 				// The architecture is lowercased, so "AMD64" selects dpinst_amd64.exe in this
 				// program's directory.
@@ -30,24 +30,24 @@ namespace Norremex.Cydatra {
 				startInfo.RedirectStandardInput = true;
 				startInfo.RedirectStandardError = true;
 
-				compiler.StartInfo = startInfo;
-				compiler.Start();
+				installer.StartInfo = startInfo;
+				installer.Start();
 				// Both outputs are read (and dropped), so a full pipe never blocks the installer.
-				compiler.BeginOutputReadLine();
-				compiler.BeginErrorReadLine();
-				compiler.WaitForExit();
+				installer.BeginOutputReadLine();
+				installer.BeginErrorReadLine();
+				installer.WaitForExit();
 
 				// Success only when the high 16 bits of the exit code are clear, so 0x00000101
 				// returns 0 and 0x80010000 returns 1.
-				ret_code = ((compiler.ExitCode & 0xFFFF0000) == 0) ? (0) : (1);
+				ret_code = ((installer.ExitCode & 0xFFFF0000) == 0) ? (0) : (1);
 			} catch (Win32Exception e) {
 				System.Console.WriteLine("Win32 Exception：{0}", e.ToString());
 			} catch (Exception e) {
 				System.Console.WriteLine("Exception：{0}", e.ToString());
 			} finally {
-				compiler.Close();
-				compiler.Dispose();
-				compiler = null;
+				installer.Close();
+				installer.Dispose();
+				installer = null;
 			}
 
 			return ret_code;
