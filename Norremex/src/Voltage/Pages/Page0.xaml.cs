@@ -53,14 +53,14 @@ namespace Norremex.Voltage.Pages
         #region Selector & Slider Changed
         private void Selector_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            System.Windows.Controls.Primitives.Selector CurrSlider = (System.Windows.Controls.Primitives.Selector)sender;
+            System.Windows.Controls.Primitives.Selector CurrSelector = (System.Windows.Controls.Primitives.Selector)sender;
             // Each control's Name must match a Param member exactly, or Enum.Parse throws.
-            Param name = (Param)Enum.Parse(typeof(Param), CurrSlider.Name);
+            Param name = (Param)Enum.Parse(typeof(Param), CurrSelector.Name);
             if (Global.commProcess == null) { return; }
             // SelectedValue must be a boxed float. A null or other type throws when unboxed. The
             // parameter is sent only once the bound UIValue equals the new selection.
-            if ((Single)CurrSlider.SelectedValue != Global.Informations.GetParameterProperty(name).UIValue) { return; }
-            Log.ToConsole(LogMsgType.Incoming, "Selector_SelectionChanged " + CurrSlider.Name + " : " + CurrSlider.SelectedValue );
+            if ((Single)CurrSelector.SelectedValue != Global.Informations.GetParameterProperty(name).UIValue) { return; }
+            Log.ToConsole(LogMsgType.Incoming, "Selector_SelectionChanged " + CurrSelector.Name + " : " + CurrSelector.SelectedValue );
             Global.commProcess.UpdateParameter(name);
         }
 
@@ -81,10 +81,8 @@ namespace Norremex.Voltage.Pages
             {
                 if (Global.commProcess.sendBinding() == true)
                 {
-                    // caption holds the body text and messageBoxText the title. Show takes them in
-                    // that order.
-                    string messageBoxText = "Information"; string caption = "Please restart Voltage and it will enter binding mode.";
-                    MessageBoxResult result = MessageBox.Show(caption, messageBoxText, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    string caption = "Information"; string messageBoxText = "Please restart Voltage and it will enter binding mode.";
+                    MessageBox.Show(messageBoxText, caption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
         }
@@ -97,8 +95,8 @@ namespace Norremex.Voltage.Pages
                 // Re-selecting the mode that is already active shows no prompt and sends nothing.
                 if (Global.Informations.GetParameterProperty(Param.Fail_Safe_Mode).UIValue != currListBoxItem.Value)
                 {
-                    string messageBoxText = "Information"; string caption = "Please move the all sticks to the position you want to keep as failsafe value and then press \"OK\". ";
-                    MessageBoxResult result = MessageBox.Show(caption, messageBoxText, MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
+                    string caption = "Information"; string messageBoxText = "Please move the all sticks to the position you want to keep as failsafe value and then press \"OK\". ";
+                    MessageBoxResult result = MessageBox.Show(messageBoxText, caption, MessageBoxButton.OKCancel, MessageBoxImage.Asterisk);
                     if (result == MessageBoxResult.Cancel)
                     {
                         currListBoxItem.IsSelected = false;
@@ -111,13 +109,13 @@ namespace Norremex.Voltage.Pages
                         // The stick positions are captured at the moment OK is pressed.
                         if (Global.commProcess.sendCustomFailSafe() == true)
                         {
-                            messageBoxText = "Information"; caption = "Failsafe setting success. \n\nYou can check the failsafe setting by powering off the transmitter and checking values of the each channel. ";
-                            result = MessageBox.Show(caption, messageBoxText, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            caption = "Information"; messageBoxText = "Failsafe setting success. \n\nYou can check the failsafe setting by powering off the transmitter and checking values of the each channel. ";
+                            MessageBox.Show(messageBoxText, caption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         }
                         else
                         {
-                            messageBoxText = "Warning"; caption = "Please make sure that your transmitter is turned on and successfully binding with satellite receivers. ";
-                            result = MessageBox.Show(caption, messageBoxText, MessageBoxButton.OK, MessageBoxImage.Hand);
+                            caption = "Warning"; messageBoxText = "Please make sure that your transmitter is turned on and successfully binding with satellite receivers. ";
+                            MessageBox.Show(messageBoxText, caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                             currListBoxItem.IsSelected = false;
                             e.Handled = true;
                         }
