@@ -7,7 +7,7 @@ namespace Norremex.Communication
 	internal class CommunicationProcess
 	{
 		public delegate void DelegateDefine();
-		public DelegateDefine DelegateObj;
+		public DelegateDefine ConnectionLost;
 
 		private Communicator comm;
 
@@ -20,10 +20,10 @@ namespace Norremex.Communication
 			this.comm = comm;
 		}
 
-		public CommunicationProcess(Communicator comm, DelegateDefine DelegateObj)
+		public CommunicationProcess(Communicator comm, DelegateDefine ConnectionLost)
 		{
 			this.comm = comm;
-			this.DelegateObj = DelegateObj;
+			this.ConnectionLost = ConnectionLost;
 		}
 
 		/// <summary>
@@ -131,7 +131,7 @@ namespace Norremex.Communication
 				Log.ToConsole(LogMsgType.Error, "Failed to send firmware birary data; at Norremex.Voltage.CommunicationProcess.SendBinary");
 				return false;
 			} catch (CommunicateException) {
-				this.DelegateObj();
+				this.ConnectionLost();
 			}
 			return false;
 		}
@@ -148,39 +148,39 @@ namespace Norremex.Communication
 				return false;
 			}
 
-			float[] datac = Converter.ByteArrayToFloatArray(data); //將數值轉為float[]
-			if (datac.Length != Global.Informations.RadioLength) { //檢驗Length
+			float[] datafloats = Converter.ByteArrayToFloatArray(data); //將數值轉為float[]
+			if (datafloats.Length != Global.Informations.RadioLength) { //檢驗Length
 				Log.ToConsole(LogMsgType.Error, "Return Data Length Failed : " + data.Length + " ; at Norremex.Voltage.CommunicationProcess.AskRadios");
 				return false;
 			}
-			return Global.Informations.SetAllRadioValue(datac); //檢驗數值
+			return Global.Informations.SetAllRadioValue(datafloats); //檢驗數值
 		}
 
-		private byte[] Encode(byte[] SourceDate)
+		private byte[] Encode(byte[] SourceData)
 		{
-			byte[] Length = BitConverter.GetBytes(SourceDate.Length);
-			byte[] SignalCode = new byte[SourceDate.Length + 1];
-			Array.Copy(SourceDate, SignalCode, SourceDate.Length);
+			byte[] Length = BitConverter.GetBytes(SourceData.Length);
+			byte[] SignalCode = new byte[SourceData.Length + 1];
+			Array.Copy(SourceData, SignalCode, SourceData.Length);
 			SignalCode [SignalCode.Length - 1] = 0x46;
 			SHA1 sha1 = new SHA1CryptoServiceProvider();
 			byte[] SHA1HashCode = sha1.ComputeHash(SignalCode);
-			byte[] EncryptedData = new byte[Length.Length + SourceDate.Length + SHA1HashCode.Length];
-			Array.Copy(Length, 0, EncryptedData, 0, 4);
-			Array.Copy(SourceDate, 0, EncryptedData, 4, SourceDate.Length);
-			Array.Copy(SHA1HashCode, 0, EncryptedData, SourceDate.Length + 4, SHA1HashCode.Length);
-			return EncryptedData;
+			byte[] EncodedData = new byte[Length.Length + SourceData.Length + SHA1HashCode.Length];
+			Array.Copy(Length, 0, EncodedData, 0, 4);
+			Array.Copy(SourceData, 0, EncodedData, 4, SourceData.Length);
+			Array.Copy(SHA1HashCode, 0, EncodedData, SourceData.Length + 4, SHA1HashCode.Length);
+			return EncodedData;
 		}
 
-		private byte[] Decode(byte[] EncryptedData)
+		private byte[] Decode(byte[] EncodedData)
 		{
-			int length = EncryptedData.Length < 4 ? -1 : BitConverter.ToInt32(EncryptedData, 0);
-			if (length < 0 || length > EncryptedData.Length - 4) {
+			int length = EncodedData.Length < 4 ? -1 : BitConverter.ToInt32(EncodedData, 0);
+			if (length < 0 || length > EncodedData.Length - 4) {
 				return null;
 			}
 			byte[] byteArray = new byte[length];
-			Array.Copy(EncryptedData, 4, byteArray, 0, length);
-			byte[] byteHash = new byte[EncryptedData.Length - length - 4];
-			Array.Copy(EncryptedData, byteArray.Length + 4, byteHash, 0, byteHash.Length);
+			Array.Copy(EncodedData, 4, byteArray, 0, length);
+			byte[] byteHash = new byte[EncodedData.Length - length - 4];
+			Array.Copy(EncodedData, byteArray.Length + 4, byteHash, 0, byteHash.Length);
 			byte[] SignalCode = new byte[byteArray.Length + 1];
 			Array.Copy(byteArray, SignalCode, byteArray.Length);
 			SignalCode [SignalCode.Length - 1] = 0x46;
@@ -296,7 +296,7 @@ namespace Norremex.Communication
 		/// <summary>
 		/// 備份Parameters
 		/// </summary>
-		/// <returns>byte[] EncryptedData : ok
+		/// <returns>byte[] EncodedData : ok
 		///          null:                  Error > 繼續測試</returns>
 		public byte[] BackupParameters()
 		{
@@ -312,9 +312,9 @@ namespace Norremex.Communication
 		/// </summary>
 		/// <returns>true :  ok
 		///          false:  Error > 繼續測試</returns>
-		public bool RecoverParameters(byte[] EncryptedData)
+		public bool RecoverParameters(byte[] EncodedData)
 		{
-			byte[] SourceDataArray = Decode(EncryptedData);
+			byte[] SourceDataArray = Decode(EncodedData);
 			if (SourceDataArray == null) {
 				return false;
 			}

@@ -19,7 +19,7 @@ namespace Norremex.Communication
 		public static byte DeviceID = 0x3D;
 		public delegate void CommunicatorDelegateDefine ();
 
-		public CommunicatorDelegateDefine commDelegateObj;
+		public CommunicatorDelegateDefine connectionLost;
 		private ManagementEventWatcher removal;
 
 		public bool IsOpen {
@@ -77,7 +77,7 @@ namespace Norremex.Communication
 		/// Communicator 建構子
 		/// </summary>
 		/// <param name="PortName">Comport name</param>
-		public Communicator (string PortName, CommunicatorDelegateDefine commDelegateObj, EventArrivedEventHandler DeviceRemoveEvent) : this(new SerialPort (PortName), commDelegateObj, DeviceRemoveEvent)
+		public Communicator (string PortName, CommunicatorDelegateDefine connectionLost, EventArrivedEventHandler DeviceRemoveEvent) : this(new SerialPort (PortName), connectionLost, DeviceRemoveEvent)
 		{
 
 		}
@@ -88,13 +88,13 @@ namespace Norremex.Communication
 		/// Communicator 建構子
 		/// </summary>
 		/// <param name="Comport">SerialPort Object</param>
-		/// <param name="commDelegateObj">Communicator 在發生問題是連接應呼叫的 Method</param>
-		public Communicator (SerialPort Comport, CommunicatorDelegateDefine commDelegateObj, EventArrivedEventHandler DeviceRemoveEvent)
+		/// <param name="connectionLost">Communicator 在發生問題是連接應呼叫的 Method</param>
+		public Communicator (SerialPort Comport, CommunicatorDelegateDefine connectionLost, EventArrivedEventHandler DeviceRemoveEvent)
 		{
 			this.Comport = Comport;
 			this.Comport.BaudRate = 115200;
 			this.Comport.DataBits = 8;
-			this.commDelegateObj = commDelegateObj;
+			this.connectionLost = connectionLost;
 			WqlEventQuery q;
 			q = new WqlEventQuery (
 				"__InstanceDeletionEvent", 
@@ -209,11 +209,11 @@ namespace Norremex.Communication
 					return rPacket.Data;
 				} catch (System.IO.IOException e) {
 					Log.ToConsole (LogMsgType.Error, "傳送詢問: " + command + " 時，返回IOException: " + e.Message);
-					commDelegateObj ();
+					connectionLost ();
 					return null;
 				} catch (System.InvalidOperationException e) {
 					Log.ToConsole (LogMsgType.Error, "傳送詢問: " + command + " 時，返回InvalidOperationException: " + e.Message);
-					commDelegateObj ();
+					connectionLost ();
 					return null;
 				} catch (Packet.PacketFormatException e) {
 					Log.ToConsole (LogMsgType.Error, "傳送詢問: " + command + " 時，返回PacketFormatException: " + e.Message);
@@ -224,7 +224,7 @@ namespace Norremex.Communication
 				}
 				Thread.Sleep (1000);
 			}
-			commDelegateObj (); //COMPORT才開啟 但卻無法偵測裝置
+			connectionLost (); //COMPORT才開啟 但卻無法偵測裝置
 			return null;
 		}
 

@@ -349,7 +349,7 @@ namespace Norremex.Voltage.Pages
 
         private void btnFinish_Click(object sender, RoutedEventArgs e)
         {
-            Global.comm.commDelegateObj();
+            Global.comm.connectionLost();
         }
 
     }
