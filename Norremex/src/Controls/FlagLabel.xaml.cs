@@ -102,8 +102,7 @@ namespace Norremex.Controls
                 }
                 // The upper bound is exclusive. With Min 1000 and Max 1500, a Value of 1000 is set
                 // but 1500 is not.
-                bool returnValues = (((double)values[0] >= (double)values[1]) && ((double)values[0] < (double)values[2]));
-                return returnValues;
+                return (((double)values[0] >= (double)values[1]) && ((double)values[0] < (double)values[2]));
             }
 
             public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

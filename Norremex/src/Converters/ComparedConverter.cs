@@ -11,9 +11,8 @@ namespace Norremex.Converters
 	/// </summary>
 	public class ComparedConverter : IValueConverter
 	{
-		private object TrueFor = (object)true, FalseFor = (object)false;
+		private object TrueFor = true, FalseFor = false;
 		private int minValue, maxValue;
-		private bool isTrue;
 
 		/// <summary>
 		/// ComparedConverter 建構子

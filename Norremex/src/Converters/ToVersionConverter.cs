@@ -27,8 +27,7 @@ namespace Norremex.Converters
                 return "N/A";
 
             // A preText of "V" with {1,2,3} gives "V1.2.3".
-            string ret = preText + val[0] + "." + val[1] + "." + val[2];
-            return ret;
+            return preText + val[0] + "." + val[1] + "." + val[2];
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

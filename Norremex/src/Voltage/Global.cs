@@ -83,8 +83,7 @@ namespace Norremex.Voltage
             // The flag position uses minValue and maxValue, not the UI range. For example, min 0,
             // max 200 and default 50 give 0.25. If min equals max, the result is NaN or infinity,
             // not an exception.
-            double flagPercent = ((double)t.defaultValue - t.minValue) / ((double)t.maxValue - t.minValue);
-            slider.FlagPercent = flagPercent;
+            slider.FlagPercent = ((double)t.defaultValue - t.minValue) / ((double)t.maxValue - t.minValue);
         }
         public static void setRadioSlider(Norremex.Controls.Slider slider)
         {
@@ -114,8 +113,7 @@ namespace Norremex.Voltage
             slider.Minimum = t.UIMinValue;
             slider.Maximum = t.UIMaxValue;
 
-            double flagPercent = ((double)t.defaultValue - t.minValue) / ((double)t.maxValue - t.minValue);
-            slider.FlagPercent = flagPercent;
+            slider.FlagPercent = ((double)t.defaultValue - t.minValue) / ((double)t.maxValue - t.minValue);
         }
 
     }

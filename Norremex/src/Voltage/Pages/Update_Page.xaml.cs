@@ -174,9 +174,8 @@ namespace Norremex.Voltage.Pages
             UpdateInfo.UpdateState = UpdateState.Updating;
 
             Uri target = new Uri("/Voltage500_V1.3.1.bin", UriKind.Relative);
-            // The firmware image is read from an embedded application resource. The cast requires
-            // the returned stream to be an UnmanagedMemoryStream.
-            UnmanagedMemoryStream packageStream = (UnmanagedMemoryStream)System.Windows.Application.GetResourceStream(target).Stream;
+            // The firmware image is read from an embedded application resource.
+            Stream packageStream = System.Windows.Application.GetResourceStream(target).Stream;
 
 
             //-------------------------初始化設備 : 重置到 Bootloader---------------------------------
