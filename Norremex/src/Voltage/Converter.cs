@@ -23,9 +23,8 @@ namespace Norremex.Voltage
 
             for (int i = 0; i < fData.Length; i++)
             {
-                // The byte order is whatever BitConverter uses on this machine. The offset i * 4
-                // matches sizeof(float).
-                BitConverter.GetBytes(fData[i]).CopyTo(bData, i * 4);
+                // The byte order is whatever BitConverter uses on this machine.
+                BitConverter.GetBytes(fData[i]).CopyTo(bData, i * sizeof(float));
             }
             return bData;
         }

@@ -12,10 +12,11 @@ namespace Norremex.Communication.Packet
         private readonly byte DeviceID;
         private readonly Command command;
         /// <summary>
-        /// Running XOR over every received byte, starting from this seed. After the final byte it
-        /// must equal Communicator.Checksum.
+        /// Running XOR over every received byte, starting from the header value, so the header
+        /// cancels out as it does in SendPacket. After the final byte it must equal
+        /// Communicator.Checksum.
         /// </summary>
-        private byte checksum = 0x3F;
+        private byte checksum = Communicator.Header;
 
         private int dataLength;
         private byte[] data;

@@ -183,8 +183,8 @@ namespace Norremex.Voltage.Pages
             UpdateInfo.StateText = "Iniital Device";
 
             // A null result and false are both treated as failure.
-            bool? b = Global.commProcess.SendReset(BootState.BootLoader);
-            if (b == null || b == false)
+            bool? resetToBootLoader = Global.commProcess.SendReset(BootState.BootLoader);
+            if (resetToBootLoader == null || resetToBootLoader == false)
             {
                 UpdateInfo.UpdateState = UpdateState.Failed;
                 UpdateInfo.StateText = "Initial Device Failed";
@@ -275,8 +275,8 @@ namespace Norremex.Voltage.Pages
             Log.LogState = true;
 
             //-------------------------Rest to Application---------------------------------
-            bool? re = Global.commProcess.SendReset(BootState.Application);
-            if (re == null || re == false)
+            bool? resetToApplication = Global.commProcess.SendReset(BootState.Application);
+            if (resetToApplication == null || resetToApplication == false)
             {
                 UpdateInfo.UpdateState = UpdateState.Failed;
                 UpdateInfo.StateText = "Failed";
